@@ -256,10 +256,10 @@ public class CS_GameManager : MonoBehaviour {
                     checkTouch(Input.GetTouch(0).position);
                 }
 
-                if (Input.GetKeyDown(KeyCode.Escape)) {
-                    Application.LoadLevel("scene_Menu");
-                }
+            }
 
+            if (Input.GetKeyDown(KeyCode.Escape)) {
+                Application.LoadLevel("scene_Menu");
             }
         }
         else if (platform == RuntimePlatform.WindowsEditor) {

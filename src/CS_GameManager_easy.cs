@@ -278,11 +278,11 @@ public class CS_GameManager_easy : MonoBehaviour {
                     checkTouch(Input.GetTouch(0).position);
 
                 }
-                if (Input.GetKeyDown(KeyCode.Escape))
-                {
-                    Application.LoadLevel("scene_Menu");
-                }
 
+            }
+            if (Input.GetKeyDown(KeyCode.Escape))
+            {
+                Application.LoadLevel("scene_Menu");
             }
         }
         else if (platform == RuntimePlatform.WindowsPlayer)
