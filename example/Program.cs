@@ -58,6 +58,7 @@ public static class Program
             ((CS_Gameover)Scenes.Script).inputName.text = arg;
         else if (words[0] == "wait" && float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
         {
+            // The last of these frames is the one that runs after every command.
             for (int i = 1; i < Math.Round(seconds / FrameTime); i++)
                 Frame();
         }

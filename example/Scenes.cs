@@ -50,6 +50,7 @@ public static class Scenes
             return;
         }
 
+        // The game scenes, which have tiles: 12 pieces in original, 9 in genius and easy.
         int pieceCount = type == typeof(CS_GameManager_Ori) ? 12 : type.GetField("tiles") == null ? 0 : 9;
         Pieces = Enumerable.Range(1, pieceCount).Select(MakePiece).ToArray();
         Script = (MonoBehaviour)Add(new GameObject(type.Name), type);

@@ -66,7 +66,6 @@ namespace UnityEngine
                     Step(r);
             Input.touches.Clear();
             Input.keysDown.Clear();
-            Input.mouseDown = false;
         }
 
         // Destroys the current scene's objects; their coroutines stop.

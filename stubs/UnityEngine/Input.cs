@@ -8,7 +8,6 @@ namespace UnityEngine
     {
         internal static readonly List<Touch> touches = new List<Touch>();
         internal static readonly List<KeyCode> keysDown = new List<KeyCode>();
-        internal static bool mouseDown;
 
         public static int touchCount { get { return touches.Count; } }
 
@@ -22,12 +21,13 @@ namespace UnityEngine
             return keysDown.Contains(key);
         }
 
+        // The host plays a phone, which has no mouse.
         public static bool GetMouseButtonDown(int button)
         {
-            return button == 0 && mouseDown;
+            return false;
         }
 
-        public static Vector3 mousePosition { get; internal set; }
+        public static Vector3 mousePosition { get { return new Vector3(); } }
     }
 
     public static class Time
