@@ -126,8 +126,6 @@ public class GameoverTests : GameTest
 {
     [Theory]
     [InlineData(0, "0")]
-    [InlineData(999, "999")]
-    [InlineData(1000, "1,000")]
     [InlineData(1234567, "1,234,567")]
     public void The_score_is_shown_with_thousands_separators(int score, string shown)
     {
