@@ -80,14 +80,7 @@ public static class Program
         if (method == null)
             Console.WriteLine(Usage);
         else
-            try
-            {
-                method.Invoke(Scenes.Script, words.Length > 1 && int.TryParse(words[1], out number) ? new object[] { Scenes.Pieces[number - 1] } : null);
-            }
-            catch (TargetInvocationException e)
-            {
-                Debug.Log(e.InnerException.GetType().Name + ": " + e.InnerException.Message);
-            }
+            Engine.Call(method, Scenes.Script, words.Length > 1 && int.TryParse(words[1], out number) ? new object[] { Scenes.Pieces[number - 1] } : null);
     }
 
     static void Show()

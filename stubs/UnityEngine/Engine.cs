@@ -99,8 +99,9 @@ namespace UnityEngine
             Log.Add(line);
         }
 
-        // An exception in a script is logged and the frame goes on, as in Unity.
-        internal static void Call(MethodInfo method, object target, object[] args)
+        // An exception in a script is logged and the frame goes on, as in Unity. The host's UI
+        // button presses go through it too.
+        public static void Call(MethodInfo method, object target, object[] args)
         {
             try
             {
