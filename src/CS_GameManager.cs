@@ -134,13 +134,12 @@ public class CS_GameManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// Swaps arr[i] with an index from cut up to i-1, since the int overload of Random.Range
-    /// excludes max, so an element never stays in place on its own step. Indexes below cut are left
-    /// untouched; a cut of 0 shuffles the whole array.
+    /// Swaps arr[i] with an index from cut up to i; the int overload of Random.Range excludes max,
+    /// hence i + 1. Indexes below cut are left untouched; a cut of 0 shuffles the whole array.
     /// </summary>
     public static void ShuffleArray<T>(T[] arr, int cut) {
         for (int i = arr.Length - 1; i > cut; i--) {
-            int r = Random.Range(cut, i);
+            int r = Random.Range(cut, i + 1);
             T tmp = arr[i];
             arr[i] = arr[r];
             arr[r] = tmp;
@@ -312,8 +311,8 @@ public class CS_GameManager : MonoBehaviour {
             }
         }
 
-        // The reveal runs even while paused, because it is outside the isPause check.
-        if (!isTileShow) {
+        // The reveal stops while paused, as the countdown does.
+        if (!isTileShow && !isPause) {
             tileTimer += Time.deltaTime;
             if (tileTimer > 0.02f) {
                 tiles[tileNum].gameObject.SetActive(true);
@@ -419,6 +418,10 @@ public class CS_GameManager : MonoBehaviour {
     IEnumerator checkGoal() {
         // The wait keeps the third pick highlighted before the result is judged.
         yield return new WaitForSeconds(0.5f);
+        // GameObject.Find skips hidden pieces, so the check waits while paused or revealing.
+        while (isPause || !isTileShow) {
+            yield return null;
+        }
 
         bool isCorrect = false;
         for (int i = 0; i < goalCount; i++) {
@@ -544,6 +547,10 @@ public class CS_GameManager : MonoBehaviour {
         yield return new WaitForSeconds(1.0f);
         img_forg.gameObject.SetActive(false);
         img_good.gameObject.SetActive(false);
+        // GameObject.Find skips hidden pieces, so the new deal waits while paused or revealing.
+        while (isPause || !isTileShow) {
+            yield return null;
+        }
 
         // A correct "complete" claim is worth 1000 points and deals a new board. It is not added
         // to the running total but it does count toward the combo.
@@ -656,6 +663,8 @@ public class CS_GameManager : MonoBehaviour {
         touchedCount = 0;
 
         if (isComplete()) {
+            // A claim made again before the new deal replaces the pending one, so it pays once.
+            StopCoroutine("displayComplete");
             StartCoroutine("displayComplete");
         }
         else {
@@ -684,9 +693,9 @@ public class CS_GameManager : MonoBehaviour {
     }
 
     public void OnClickHint() {
-        // Hints are only given after all tiles are revealed and when no hint is already running;
-        // isHint is cleared again when the hinted check or completion ends.
-        if (hintCount > 0 && !isHint && isTileShow) {
+        // Hints are only given after all tiles are revealed and when no hint or pick is being
+        // checked; isHint is cleared again when the hinted check or completion ends.
+        if (hintCount > 0 && !isHint && isTileShow && !isChecking) {
             isHint = true;
             makeHint();
 
@@ -796,8 +805,8 @@ public class CS_GameManager : MonoBehaviour {
 
         }
         else {
-            // Pausing stops only the countdown; checkTouch does not read isPause, so hidden tiles
-            // may still be picked.
+            // Pausing stops the countdown, the reveal and a pending check or deal; checkTouch does
+            // not read isPause, so hidden tiles may still be picked.
             isPause = true; //일시정지 버튼 off
             DisplayPause();
         }

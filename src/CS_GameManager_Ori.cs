@@ -123,9 +123,9 @@ public class CS_GameManager_Ori : MonoBehaviour
         // valid.
         touchedPiece = new int[3]; //must be 3
 
-        // The board tiles are read from usedTiles; gameTiles is filled from it only during
-        // reshuffle.
-        gameTiles = new int[12]; //12개의 조각. 쓰진않고 usedTiles를 참조.
+        // gameTiles holds the tile on each board slot: reshuffle fills it from usedTiles and
+        // reAssignTile keeps it up to date.
+        gameTiles = new int[12]; //12개의 조각.
 
         usedTiles = new int[81];//한장의 조각은 4개의 값을 가진다. 두개의 동일한 조각이 존재하지 않는다는 가정하에 81개만 담는 배열 생성
         usedCount = 0;
@@ -257,7 +257,7 @@ public class CS_GameManager_Ori : MonoBehaviour
 
 
         //맨 처음에 모든 조각을 비활성화 시켜놓고 0.02초에 하나씩 조각이 튀어나오도록 한다.
-        if (!isTileShow)
+        if (!isTileShow && !isPause)
         {
             tileTimer += Time.deltaTime;
 
@@ -285,7 +285,7 @@ public class CS_GameManager_Ori : MonoBehaviour
     {
         for (int i = arr.Length - 1; i > cut; i--)
         {
-            int k = Random.Range(cut, i);
+            int k = Random.Range(cut, i + 1);
             T temp = arr[i];
             arr[i] = arr[k];
             arr[k] = temp;
@@ -351,7 +351,8 @@ public class CS_GameManager_Ori : MonoBehaviour
 
                 }
 
-                // Once three pieces are selected, input is locked until checkGoal has finished.
+                // Once three pieces are selected, input is locked until checkGoal has finished, or
+                // after a set until displayGood has refilled its slots.
                 if (touchedCount == 3) //정확하게 3개를 체크했을 때
                 {
                     isChecking = true;
@@ -453,6 +454,13 @@ public class CS_GameManager_Ori : MonoBehaviour
         //현재 위치에 값 보여주기
         piece.SendMessage("Set_Piece");
 
+        // The cleared tile moves to the start of the board's range, so that usedTiles[usedCount-12]
+        // to usedTiles[usedCount-1] stay the board that reshuffle reads.
+        int cleared = System.Array.IndexOf(usedTiles, gameTiles[tileNum - 1], usedCount - 12);
+        usedTiles[cleared] = usedTiles[usedCount - 12];
+        usedTiles[usedCount - 12] = gameTiles[tileNum - 1];
+        gameTiles[tileNum - 1] = usedTiles[usedCount];
+
         // usedCount always points at the next undealt entry of usedTiles, so each call deals the
         // following tile in shuffled order.
         usedCount++;
@@ -463,6 +471,9 @@ public class CS_GameManager_Ori : MonoBehaviour
         //빠른 트위닝 문제 해결(A->B->C,   B->C->A)
         //오버플로우 나오는 문제.
         yield return new WaitForSeconds(0.5f);
+        // GameObject.Find skips hidden pieces, so the check waits while paused or revealing.
+        while (isPause || !isTileShow)
+            yield return null;
 
         string objName = "piece ";
         GameObject piece_a = GameObject.Find(objName + touchedPiece[0].ToString());
@@ -503,9 +514,10 @@ public class CS_GameManager_Ori : MonoBehaviour
             StartCoroutine("displayBad");
         }
         // Sets touchedCount to 0 but leaves the values in touchedPiece. displayGood reads those
-        // values one second later to know which slots to refill.
+        // values one second later to know which slots to refill, so after a set input stays
+        // locked until then.
         deactivate();
-        isChecking = false;
+        isChecking = isGoal;
 
         // Clearing isHint allows the next hint once the hinted set has been checked.
         if (isHint)
@@ -534,6 +546,9 @@ public class CS_GameManager_Ori : MonoBehaviour
 
         img_forg.gameObject.SetActive(false);
         img_good.gameObject.SetActive(false);
+        // GameObject.Find skips hidden pieces, so the refill waits while paused or revealing.
+        while (isPause || !isTileShow)
+            yield return null;
 
         // This is checked before correctGoalCount is incremented, so the full reshuffle happens on
         // the find that follows 23, 46, ... sets already found.
@@ -554,6 +569,7 @@ public class CS_GameManager_Ori : MonoBehaviour
             refreshGoal();
             score += 300;
         }
+        isChecking = false;
 
         correctGoalCount++;
 
@@ -719,7 +735,8 @@ public class CS_GameManager_Ori : MonoBehaviour
 
     public void OnClickShuffle()
     {
-        if (!isChecking)
+        // Like a hint, a shuffle is refused while the tiles are still appearing.
+        if (!isChecking && isTileShow)
         {
             // Clears any partial selection before the shuffle replaces the pieces; a shuffle costs
             // 100 points.
@@ -772,6 +789,10 @@ public class CS_GameManager_Ori : MonoBehaviour
         {
             //가능한 세트가 없으면 셔플.
             print("no Goals");
+            // With every tile dealt, a shuffle would only move the same 12 tiles, so the whole
+            // deck is dealt anew.
+            if (usedCount == 81)
+                usedCount = 12;
             reshuffle();
         }
 
@@ -783,7 +804,7 @@ public class CS_GameManager_Ori : MonoBehaviour
     {
         int[] temp = new int[length];
 
-        if (length > array.Length)
+        if (length >= array.Length)
         {
             for (int i = 0; i < array.Length; i++)
                 temp[i] = array[i];
@@ -860,8 +881,8 @@ public class CS_GameManager_Ori : MonoBehaviour
     public void OnClickHint()
     {
 
-        // A hint needs hints left, no hint still being checked, and all tiles shown.
-        if (hintCount > 0 && isHint == false && isTileShow)
+        // A hint needs hints left, no hint or pick still being checked, and all tiles shown.
+        if (hintCount > 0 && isHint == false && isTileShow && !isChecking)
         {
             isHint = true;
             makeHint();

@@ -128,14 +128,13 @@ public class CS_GameManager_easy : MonoBehaviour {
 
     /// <summary>
     /// Partial shuffle that leaves arr[0..cut-1] untouched. Random.Range(int,int) excludes its
-    /// upper bound, so element i is never swapped with itself and index cut never stays put when i
-    /// &gt; cut.
+    /// upper bound, hence i + 1, so that element i may also stay where it is.
     /// </summary>
     public static void ShuffleArray<T>(T[] arr, int cut)
     {
         for (int i = arr.Length - 1; i > cut; i--)
         {
-            int rIdx = UnityEngine.Random.Range(cut, i);
+            int rIdx = UnityEngine.Random.Range(cut, i + 1);
             T tmp = arr[i];
             arr[i] = arr[rIdx];
             arr[rIdx] = tmp;
@@ -341,7 +340,7 @@ public class CS_GameManager_easy : MonoBehaviour {
         }
 
         //카드 한장씩 나눠주기
-        if (!isTileShow)
+        if (!isTileShow && !isPause)
         {
             tileTimer += Time.deltaTime;
             if (tileTimer > 0.02f)
@@ -425,7 +424,7 @@ public class CS_GameManager_easy : MonoBehaviour {
 
 
                 // After the third distinct pick, input is locked with isChecking until checkGoal
-                // finishes.
+                // finishes, or after a set until displayGood has dealt anew.
                 if (touchedCount == 3)
                 {
                     isChecking = true;
@@ -496,6 +495,11 @@ public class CS_GameManager_easy : MonoBehaviour {
 	{
         // Waits so the third selection is visible before the result shows.
         yield return new WaitForSeconds(0.5f);
+        // GameObject.Find skips hidden pieces, so the check waits while paused or revealing.
+        while (isPause || !isTileShow)
+        {
+            yield return null;
+        }
         bool isCorrect = false;
 
         // Order does not matter: the picks match if each one appears anywhere in the goal row.
@@ -538,9 +542,9 @@ public class CS_GameManager_easy : MonoBehaviour {
 		    StartCoroutine("displayGood");
         }
 
-        // isChecking is cleared right after the result coroutine starts, not after its one-second
-        // animation ends.
-        isChecking = false;
+        // After a set, isChecking stays set until displayGood has dealt anew, so no pick carries
+        // over to the new cards.
+        isChecking = isCorrect;
         if (isHint)
         {
             isHint = false;
@@ -583,12 +587,18 @@ public class CS_GameManager_easy : MonoBehaviour {
 
         img_forg.gameObject.SetActive(false);
         img_good.gameObject.SetActive(false);
+        // GameObject.Find skips hidden pieces, so the new deal waits while paused or revealing.
+        while (isPause || !isTileShow)
+        {
+            yield return null;
+        }
 
         score+=300;
 
         displayTime();
         displayScore();
         reshuffle();
+        isChecking = false;
 
         // Each achievement is unlocked only once, guarded by its PlayerPrefs flag.
         if (score >= 2000 && PlayerPrefs.GetInt("ACH_6") == 0)
@@ -651,6 +661,11 @@ public class CS_GameManager_easy : MonoBehaviour {
 
         img_forg.gameObject.SetActive(false);
         img_good.gameObject.SetActive(false);
+        // GameObject.Find skips hidden pieces, so the new deal waits while paused or revealing.
+        while (isPause || !isTileShow)
+        {
+            yield return null;
+        }
 
         score += 1000;
         second += 5;
@@ -783,6 +798,8 @@ public class CS_GameManager_easy : MonoBehaviour {
         if (isComplete())
         {
 
+            // A claim made again before the new deal replaces the pending one, so it pays once.
+            StopCoroutine("displayComplete");
             StartCoroutine("displayComplete");
         }
         else
@@ -821,10 +838,10 @@ public class CS_GameManager_easy : MonoBehaviour {
 	// 묻지마 버튼
     public void OnClickShuffle()
     {
-        if (!isChecking)
+        if (!isChecking && isTileShow)
         {
-            // A shuffle is ignored while a check is running; otherwise it costs 100 and deals
-            // again.
+            // A shuffle is ignored while a check is running or the tiles are still appearing;
+            // otherwise it costs 100 and deals again.
             initTiles();
 
             score-=100;
@@ -836,8 +853,9 @@ public class CS_GameManager_easy : MonoBehaviour {
 	// 힌트 버튼
     public void OnClickHint()
     {
-        // At most one hint at a time, and only once all tiles are dealt.
-        if (hintCount > 0 && !isHint && isTileShow)
+        // At most one hint at a time, none while a pick is checked, and only once all tiles are
+        // dealt.
+        if (hintCount > 0 && !isHint && isTileShow && !isChecking)
         {
             isHint = true;
             makeHint();

@@ -41,7 +41,8 @@ public class ModeTests : GameTest
         Engine.Log.Clear();
         Tap(set);
         int clock = Clock;
-        Run("wait 1.6");
+        // A tap during the feedback is ignored.
+        Run("wait 0.6", "tap " + Enumerable.Range(1, 12).First(n => !set.Contains(n)), "wait 1");
 
         Assert.Equal(300, Score);
         Assert.Equal(clock - 1 + 5, Clock); // one tick passes while the pick is checked
@@ -81,12 +82,15 @@ public class ModeTests : GameTest
         SyncClock();
         Tap(Sets()[0]);
         int clock = Clock;
-        Run("wait 1.6");
+        // Picks during the feedback are ignored.
+        Run("wait 0.6", "tap 1", "tap 2", "tap 3", "wait 1");
 
         Assert.Equal(300, Score);
         Assert.Equal(clock - 1, Clock);
         Assert.NotEqual(before, Board());
         Assert.All(Enumerable.Range(1, 9), n => Assert.False(Selected(n)));
+        Run("wait 1");
+        Assert.Equal(300, Score);
     }
 
     [Theory]
@@ -134,13 +138,15 @@ public class ModeTests : GameTest
         string[] board = Board();
         int score = Score;
         SyncClock();
-        Run("click OnClickComplete");
+        Run("click OnClickComplete", "click OnClickComplete");
         int clock = Clock;
         Run("wait 1.1");
         Assert.Equal(score + 1000, Score);
         Assert.Equal(clock - 1 + 5, Clock);
         Assert.NotEqual(board, Board());
         Assert.Equal("", Text("t_correct[0]"));
+        Run("wait 1"); // the second claim pays nothing more
+        Assert.Equal(score + 1000, Score);
     }
 
     [Fact]
@@ -148,10 +154,9 @@ public class ModeTests : GameTest
     {
         for (int i = 0; i < 500 && (i == 0 || Sets().Count != 1); i++)
             StartGame("scene_easy");
-        // Claimed before the find's new deal, but late enough that the claim's own deal comes after
-        // the find's deal is revealed.
+        // Claimed twice right after the find's check, before its new deal.
         Tap(Sets()[0]);
-        Run("wait 1", "click OnClickComplete", "wait 1.2");
+        Run("wait 0.6", "click OnClickComplete", "click OnClickComplete", "wait 1.5");
         Assert.Equal(1000 + 300, Score);
 
         Run("click OnClickComplete", "wait 1.1");
@@ -161,7 +166,7 @@ public class ModeTests : GameTest
     [Theory]
     [InlineData("scene_original")]
     [InlineData("scene_easy")]
-    public void Shuffle_costs_100_and_deals_anew_but_not_while_a_pick_is_checked(string scene)
+    public void Shuffle_costs_100_and_deals_anew_but_not_while_a_pick_is_checked_or_the_tiles_appear(string scene)
     {
         StartGame(scene);
         Tap(Sets()[0]);
@@ -175,8 +180,26 @@ public class ModeTests : GameTest
         Assert.Equal(200, Score);
         Assert.NotEqual(board, Board());
         Assert.All(Scenes.Pieces, p => Assert.False(p.activeSelf));
+        Run("click OnClickShuffle");
+        Assert.Equal(200, Score);
         Run("wait 0.5");
         Assert.All(Scenes.Pieces, p => Assert.True(p.activeSelf));
+    }
+
+    [Fact]
+    public void A_shuffle_in_original_never_deals_a_found_set_again()
+    {
+        for (int i = 0; i < 100 && (i == 0 || !Sets().Any(t => t.Min() > 3)); i++)
+            StartGame("scene_original");
+        int[] set = Sets().First(t => t.Min() > 3);
+        string[] found = set.Select(n => Board()[n - 1]).ToArray();
+        Tap(set);
+        Run("wait 1.6");
+        for (int shuffle = 0; shuffle < 20; shuffle++)
+        {
+            Run("click OnClickShuffle", "wait 0.6");
+            Assert.Empty(Board().Intersect(found));
+        }
     }
 
     [Theory]
@@ -198,13 +221,29 @@ public class ModeTests : GameTest
     }
 
     [Theory]
+    [InlineData("scene_original", 0)]
+    [InlineData("scene_genius", 1)]
+    [InlineData("scene_easy", 2)]
+    public void A_hint_is_refused_while_a_pick_is_checked(string scene, int mode)
+    {
+        int hints = HintManager.Instance.getHint(mode);
+        StartGame(scene);
+        Tap(Sets()[0]);
+        Run("click OnClickHint", "wait 1.6");
+        Assert.Equal(hints, HintManager.Instance.getHint(mode));
+        Assert.Equal(300, Score);
+    }
+
+    [Theory]
     [InlineData("scene_original")]
     [InlineData("scene_genius")]
     [InlineData("scene_easy")]
-    public void Pause_stops_the_clock_and_hides_the_board(string scene)
+    public void Pause_stops_the_clock_hides_the_board_and_holds_a_pending_check_or_deal(string scene)
     {
-        StartGame(scene);
+        for (int i = 0; i < 100 && (i == 0 || Sets().Count < 2); i++)
+            StartGame(scene);
         int clock = Clock;
+        Tap(Sets()[0]);
         Run("click OnClickPause", "wait 3");
         Assert.Equal(clock, Clock);
         Assert.All(Scenes.Pieces, p => Assert.False(p.activeSelf));
@@ -215,8 +254,17 @@ public class ModeTests : GameTest
         Assert.All(Scenes.Pieces, p => Assert.True(p.activeSelf));
         Assert.False(Wired("img_pause").activeSelf);
         Assert.True(Wired("btn_Pause").activeSelf);
-        Run("wait 1.1");
+        Run("wait 0.6");
         Assert.Equal(clock - 1, Clock);
+        Run("wait 0.5");
+        Assert.Equal(300, Score);
+
+        // Paused during the feedback, the set's new cards come once the game resumes.
+        Run("wait 0.5");
+        Tap(SetsLeft()[0]);
+        Run("wait 0.6", "click OnClickPause", "wait 2", "click OnClickPause", "wait 1");
+        Assert.Equal(600, Score);
+        Assert.DoesNotContain(Engine.Log, line => line.Contains("Exception"));
     }
 
     [Theory]
@@ -328,7 +376,8 @@ public class ModeTests : GameTest
             FindSet();
         int score = Score;
         string[] board = Board();
-        Run("click OnClickHint", "wait 1.1");
+        // Paused during its feedback, the claim deals anew once the game resumes.
+        Run("click OnClickHint", "click OnClickPause", "wait 1.1", "click OnClickPause");
         Assert.Equal(score + 1000, Score);
         Assert.NotEqual(board, Board());
     }

@@ -16,6 +16,7 @@ namespace UnityEngine
         internal class Routine
         {
             internal MonoBehaviour owner;
+            internal string name;
             internal IEnumerator steps;
             internal double resumeAt;
         }

@@ -42,7 +42,12 @@ namespace UnityEngine
         public void StartCoroutine(string methodName)
         {
             MethodInfo method = GetType().GetMethod(methodName, Engine.Members, null, Type.EmptyTypes, null);
-            Engine.Step(new Engine.Routine { owner = this, steps = (IEnumerator)method.Invoke(this, null) });
+            Engine.Step(new Engine.Routine { owner = this, name = methodName, steps = (IEnumerator)method.Invoke(this, null) });
+        }
+
+        public void StopCoroutine(string methodName)
+        {
+            Engine.routines.RemoveAll(r => r.owner == this && r.name == methodName);
         }
     }
 
