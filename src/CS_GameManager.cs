@@ -328,8 +328,7 @@ public class CS_GameManager : MonoBehaviour {
     }
 
     private int generateRandomNumber(int min, int max) {
-        int ran = Random.Range(min, max);
-        return ran;
+        return Random.Range(min, max);
 
     }
 

@@ -294,8 +294,7 @@ public class CS_GameManager_Ori : MonoBehaviour
 
     int generateRandomNumber(int min, int max)
     {
-        int r = Random.Range(min, max);
-        return r;
+        return Random.Range(min, max);
     }
 
     void checkTouch(Vector2 pos)

@@ -270,8 +270,7 @@ public class CS_GameManager_easy : MonoBehaviour {
             if (Input.touchCount > 0)
             {
 
-                Touch t1 = Input.GetTouch(0);
-                if (t1.phase == TouchPhase.Began)
+                if (Input.GetTouch(0).phase == TouchPhase.Began)
                 {
 
                     checkTouch(Input.GetTouch(0).position);
@@ -360,9 +359,7 @@ public class CS_GameManager_easy : MonoBehaviour {
 
     private int generateRandomNumber(int min, int max)
     {
-        int r = UnityEngine.Random.Range(min, max);
-
-        return r;
+        return UnityEngine.Random.Range(min, max);
     }
 
 

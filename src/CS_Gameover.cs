@@ -34,8 +34,7 @@ public class CS_Gameover : MonoBehaviour {
 
         for (int i = 0; i < (strToConvert.Length-1) / 3; i++)
         {
-            string componentOfSeparated = strToConvert.Substring(strToConvert.Length - 3 * (i + 1), 3);
-            separatedScore[i] = componentOfSeparated;
+            separatedScore[i] = strToConvert.Substring(strToConvert.Length - 3 * (i + 1), 3);
         }
         separatedScore[stringCount - 1] = strToConvert.Substring(0, strToConvert.Length - 3 * (stringCount - 1));
 
