@@ -373,8 +373,8 @@ public class CS_GameManager_easy : MonoBehaviour {
         if(!isChecking)
         { 
             //터치한 위치 받아오기 
-            Vector3 screenTouchPos = Camera.main.ScreenToWorldPoint(pos);
-            Vector2 touchPos = new Vector2(screenTouchPos.x, screenTouchPos.y);
+            Vector3 worldTouchPos = Camera.main.ScreenToWorldPoint(pos);
+            Vector2 touchPos = new Vector2(worldTouchPos.x, worldTouchPos.y);
 
             //터치한 부분 collider 찾기
             Collider2D touchedCollider = Physics2D.OverlapPoint(touchPos);
